@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 
 namespace Al_Bratanor_Nashr.Data.Seeder;
@@ -12,5 +13,22 @@ internal partial class QuranPageSeeder
     public QuranPageSeeder(NasherContext nasherContext)
     {
         this.en = nasherContext;
+    }
+
+    /// <summary>
+    /// Replaces the page rows with those of QuranPages.json in the working directory; their text is
+    /// filled later by FixQuranPageSeeder.
+    /// </summary>
+    public void Seed()
+    {
+        try
+        {
+            var pages = JsonConvert.DeserializeObject<List<Models.QuranPage>>(File.ReadAllText("QuranPages.json"))!;
+            en.QuranPages.ExecuteDelete();
+            en.QuranPages.AddRange(pages);
+            en.SaveChanges();
+        }
+        catch (Exception)
+        {}
     }
 }

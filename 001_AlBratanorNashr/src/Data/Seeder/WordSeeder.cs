@@ -61,6 +61,17 @@ namespace Al_Bratanor_Nashr.Data.Seeder
                             ThomnNum = !string.IsNullOrEmpty(fields[13]) ? int.Parse(fields[13]) : 0,
                             ImageNum = !string.IsNullOrEmpty(fields[14]) ? int.Parse(fields[14]) : 0
                         };
+                        word.WordOthmani = word.WordDic;
+                        // A new verse number starts an aya and ends the one before; verse 1 also
+                        // starts a sura.
+                        var previous = words.LastOrDefault();
+                        word.AyaStart = previous == null || previous.AyaId != word.AyaId;
+                        word.SuraStart = word.AyaStart && word.AyaNum_MD1 == 1;
+                        if (previous != null)
+                        {
+                            previous.AyaEnd = word.AyaStart;
+                            previous.SuraEnd = word.SuraStart;
+                        }
                         // A row whose numeric field fails to parse is dropped silently.
                         words.Add(word);
                     }
@@ -70,6 +81,8 @@ namespace Al_Bratanor_Nashr.Data.Seeder
             }
             catch(Exception)
             {}
+            if (words.Count > 0)
+                words[^1].AyaEnd = words[^1].SuraEnd = true;
             return words;
         }
         /// <summary>

@@ -1,0 +1,16 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Al_Bratanor_Nashr.Data.Models
+{
+    /// <summary>
+    /// One juz with the page it starts on and its title glyph.
+    /// </summary>
+    public class Juz
+    {
+        [Key]
+        public int Id { get; set; }
+        public required string Name { get; set; }
+        public int PageNum { get; set; }
+        public required string UnicodeName { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Al_Bratanor_Nashr;
+
+public partial class MainPage : ContentPage
+{
+    public MainPage()
+    {
+        InitializeComponent();
+    }
+}
