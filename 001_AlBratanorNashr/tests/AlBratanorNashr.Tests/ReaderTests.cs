@@ -91,7 +91,7 @@ public class ReaderTests
         var home = RenderReader(context);
 
         home.FindAll(".page-item")[1].Click();
-        Assert.Equal("#ContextMenu", context.JSInterop.VerifyInvoke("showBootStrapModal").Arguments.Single());
+        home.WaitForAssertion(() => Assert.Equal("#ContextMenu", context.JSInterop.VerifyInvoke("showBootStrapModal").Arguments.Single()));
         var targets = home.FindComponent<ContextMenuModal>().FindAll("[data-bs-toggle='modal']").Select(c => c.GetAttribute("data-bs-target")!);
         foreach (var target in targets)
             Assert.Single(home.FindAll(target + ".modal"));

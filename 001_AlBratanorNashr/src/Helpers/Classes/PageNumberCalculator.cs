@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace Al_Bratanor_Nashr.Helpers.Classes;
 
 public static class PageNumberCalculator
@@ -11,7 +13,7 @@ public static class PageNumberCalculator
     /// </summary>
     public static int CalculatePageNumber(string page)
     {
-        if (!int.TryParse(page, out var number) && !int.TryParse(CurrentPage, out number))
+        if (!int.TryParse(page, CultureInfo.InvariantCulture, out var number) && !int.TryParse(CurrentPage, CultureInfo.InvariantCulture, out number))
             number = 1;
         return Math.Clamp(number, 1, 612);
     }
