@@ -74,7 +74,7 @@ public class DatabaseTests
     }
 
     [Fact]
-    public void DatabaseIsCreatedOnceAndThenKept()
+    public async Task DatabaseIsCreatedOnceAndThenKept()
     {
         using (var context = SeedOwnData())
         {
@@ -82,7 +82,7 @@ public class DatabaseTests
             context.SaveChanges();
         }
 
-        DatabaseHelper.CopyDatabaseAsync().Wait();
+        await DatabaseHelper.CopyDatabaseAsync();
 
         using var again = new NasherContext();
         Assert.Equal("changed", again.Suras.Find(1)!.Name);

@@ -22,7 +22,7 @@ public class StartTests
         Assert.Equal("wwwroot/index.html", webView.HostPage);
         var root = Assert.Single(webView.RootComponents);
         Assert.Equal(("#app", typeof(Routes)), (root.Selector, root.ComponentType));
-        Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, webView.HostPage)));
+        Assert.True(File.Exists(Path.Combine(AppContext.BaseDirectory, webView.HostPage!)));
     }
 
     [Fact]
