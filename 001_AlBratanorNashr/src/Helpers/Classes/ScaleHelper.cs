@@ -6,8 +6,14 @@ public static class ScaleHelper
     /// The screen's size in device-independent units, as the platform reports it. Empty where
     /// the platform reports none.
     /// </summary>
-    public static Size ScreenSize { get; set; } = new(DeviceDisplay.Current.MainDisplayInfo.Width / Math.Max(1, DeviceDisplay.Current.MainDisplayInfo.Density),
-        DeviceDisplay.Current.MainDisplayInfo.Height / Math.Max(1, DeviceDisplay.Current.MainDisplayInfo.Density));
+    public static Size ScreenSize { get; set; } = MainDisplaySize();
+
+    private static Size MainDisplaySize()
+    {
+        var display = DeviceDisplay.Current.MainDisplayInfo;
+        var density = Math.Max(1, display.Density);
+        return new Size(display.Width / density, display.Height / density);
+    }
 
     /// <summary>
     /// The factor that makes the given height take four fifths of the screen's height; 1 when the
