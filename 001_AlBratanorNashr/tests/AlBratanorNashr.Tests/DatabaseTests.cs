@@ -26,11 +26,18 @@ public class DatabaseTests
     /// <summary>
     /// Runs DatabaseHelper on the test's own data files in a temporary working directory.
     /// </summary>
-    internal static NasherContext SeedOwnData()
+    internal static NasherContext SeedOwnData(string? words = Words)
     {
         var folder = TestApp.UseNewDataFolder();
-        File.WriteAllText(Path.Combine(folder, "Words.csv"), Words);
+        if (words != null)
+            File.WriteAllText(Path.Combine(folder, "Words.csv"), words);
         File.WriteAllText(Path.Combine(folder, "QuranPages.json"), Pages);
+        StartIn(folder);
+        return new NasherContext();
+    }
+
+    static void StartIn(string folder)
+    {
         var directory = Environment.CurrentDirectory;
         Environment.CurrentDirectory = folder;
         try
@@ -41,7 +48,6 @@ public class DatabaseTests
         {
             Environment.CurrentDirectory = directory;
         }
-        return new NasherContext();
     }
 
     [Fact]
@@ -64,6 +70,7 @@ public class DatabaseTests
         Assert.StartsWith("<div class=\"suratitle\">&#64549;</div><div class=\"besm\">&#64543;&#64544;&#64545;&#64546;</div><a id=\"a2_1\">", page2.Text);
         Assert.Contains("<span class=\"sajda\" id=\"w8\">&#64340;</span><div class=\"thomnImage\"><img src=\"/css/images/thomnimage_3.svg\"/></div>&#64341;</a>", page2.Text);
         Assert.Equal((1, 4), (page1.ThomnNumber, page2.ThomnNumber));
+        Assert.Equal(("بسم الله الحمد * لله ", "الم ذلك سجدة "), (page1.SearchText, page2.SearchText));
 
         var ayas = context.Ayas.OrderBy(c => c.Id).ToList();
         Assert.Equal(["1:1", "1:2", "2:1", "2:2"], ayas.Select(c => $"{c.SuraId}:{c.AyaNumber}"));
@@ -71,6 +78,36 @@ public class DatabaseTests
         Assert.Equal("ٱلْحَمْدُ <span class=\"star\" >۞</span> لِلَّهِ 2", ayas[1].OthmaniText);
         Assert.Equal([1, 1, 4, 4], ayas.Select(c => c.ThomnNumber));
         Assert.Equal("[", ayas[0].SuraName);
+    }
+
+    [Fact]
+    public void StartWithoutWordsFailsAndTheNextStartSeedsAnew()
+    {
+        Assert.ThrowsAny<Exception>(() => SeedOwnData(words: null));
+        Assert.False(File.Exists(DatabaseHelper.DatabasePath));
+
+        // The words file in place, with bare LF line breaks.
+        var folder = Environment.GetEnvironmentVariable("XDG_DATA_HOME")!;
+        File.WriteAllText(Path.Combine(folder, "Words.csv"), Words.Replace("\r\n", "\n"));
+        StartIn(folder);
+
+        using var context = new NasherContext();
+        Assert.Equal(8, context.Words.Count());
+    }
+
+    [Fact]
+    public void ReseedingThatFailsKeepsTheRows()
+    {
+        using var context = SeedOwnData();
+        // Rows this context already tracks clash with the seeders' new rows of the same keys.
+        _ = (context.Words.ToList(), context.Suras.ToList(), context.Juzes.ToList());
+
+        Assert.ThrowsAny<InvalidOperationException>(new WordSeeder(context).Seed);
+        Assert.ThrowsAny<InvalidOperationException>(new SuraSeeder(context).Seed);
+        Assert.ThrowsAny<InvalidOperationException>(new JuzSeeder(context).Seed);
+
+        using var again = new NasherContext();
+        Assert.Equal((8, 114, 30), (again.Words.Count(), again.Suras.Count(), again.Juzes.Count()));
     }
 
     [Fact]

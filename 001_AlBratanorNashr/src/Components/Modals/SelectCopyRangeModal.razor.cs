@@ -258,8 +258,8 @@ public class SelectCopyRangeModal : ComponentBase
                 sb.Append(ayah.OthmaniText + " ");
             }
         }
-        // Closes the span left open for the last page.
-        if (SettingsHelper.Settings?.CopyType == "fontface")
+        // Closes the span left open for the last page, if any verse opened one.
+        if (SettingsHelper.Settings?.CopyType == "fontface" && lastPage > 0)
         {
             sb.Append("</span>");
         }

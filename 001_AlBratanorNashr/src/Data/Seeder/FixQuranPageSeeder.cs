@@ -72,6 +72,7 @@ internal class FixQuranPageSeeder
                 .ToList();
 
             var pageBuilder = new StringBuilder();
+            var pageSearchBuilder = new StringBuilder();
             var ayaBuilder = new StringBuilder();
             var ayaSearchBuilder = new StringBuilder();
             var ayaOthmaniBuilder = new StringBuilder();
@@ -82,9 +83,14 @@ internal class FixQuranPageSeeder
                 // lower page number stay on the current page.
                 if (word.PageNum != null && word.PageNum > currentPageNum)
                 {
+                    // An aya that goes on from the previous page is closed there and opened again
+                    // on this one.
+                    var ayaGoesOn = currentAya != null && !word.AyaStart;
+                    if (ayaGoesOn)
+                        pageBuilder.Append("</a>");
                     // This flushes the previous page before the state switches. On the first word
                     // currentPage is still null, so nothing is written.
-                    SavePage(pageBuilder);
+                    SavePage(pageBuilder, pageSearchBuilder);
 
                     currentPageNum = word.PageNum.Value;
                     currentPage = ResetQuranPage(_context.QuranPages.FirstOrDefault(c => c.Id == currentPageNum));
@@ -96,6 +102,9 @@ internal class FixQuranPageSeeder
                         currentPage.RobNumber = word.RobNum;
                     }
                     pageBuilder = new StringBuilder();
+                    pageSearchBuilder = new StringBuilder();
+                    if (ayaGoesOn)
+                        pageBuilder.Append($"<a id=\"a{currentAya!.SuraId}_{currentAya.AyaNumber}\">");
                 }
                 // A zero in any division column keeps the previous value, so the counters only
                 // move when a word carries a new positive number.
@@ -161,7 +170,7 @@ internal class FixQuranPageSeeder
                     currentAya = new Aya()
                     {
                         SuraName = CurrentSuraUnicode,
-                        PageNumber = word.PageNum ?? 0,
+                        PageNumber = word.PageNum ?? currentPageNum,
                         AyaNumber = word.AyaNum_MD1,
                         JuzNumber = currentJuzNum,
                         HezbNumber = calculatedHezbNum,
@@ -172,8 +181,8 @@ internal class FixQuranPageSeeder
                         Text = "",
                         OthmaniText = "",
                     };
-                    // The anchor opened here is closed only at the aya-end word, so it wraps every
-                    // word and marker of the aya on this page.
+                    // The anchor opened here is closed at the aya-end word, or at the page change
+                    // when the aya goes on, so it wraps every word and marker of the aya on this page.
                     pageBuilder.Append($"<a id=\"a{word.SuraNum}_{currentAya.AyaNumber}\">");
                 }
 
@@ -207,6 +216,7 @@ internal class FixQuranPageSeeder
                 pageBuilder.Append($"<span {Classname}id=\"w{word.Id}\">&#{word.ArabicUnicode};</span>");
                 // Search text always takes the dictionary form, even for star and sajda words.
                 ayaSearchBuilder.Append($"{word.WordNoDic} ");
+                pageSearchBuilder.Append($"{word.WordNoDic} ");
 
                 if (Classname == "")
                 {
@@ -241,11 +251,12 @@ internal class FixQuranPageSeeder
             }
             // This flushes the last page, which no later page change would save. All pages and
             // ayas are then written in one SaveChanges.
-            SavePage(pageBuilder);
+            SavePage(pageBuilder, pageSearchBuilder);
             _context.SaveChanges();
         }
         catch (Exception)
         {
+            throw;
         }
     }
 
@@ -260,7 +271,7 @@ internal class FixQuranPageSeeder
         }
     }
 
-    private void SavePage(StringBuilder PageBuilder)
+    private void SavePage(StringBuilder PageBuilder, StringBuilder PageSearchBuilder)
     {
         // Resetting the line here and in ResetQuranPage makes the first line of each page start
         // without a break.
@@ -268,6 +279,7 @@ internal class FixQuranPageSeeder
         if (currentPage != null)
         {
             currentPage.Text = PageBuilder.ToString();
+            currentPage.SearchText = PageSearchBuilder.ToString();
             currentPage.HezbNumber = calculatedHezbNum;
             currentPage.RobNumber = calculatedRobNum;
             currentPage.ThomnNumber = calculatedThomnNum;

@@ -48,19 +48,22 @@ internal class JuzSeeder
             new Juz(){ Id=29, Name="الجزء 29" , PageNum=566, UnicodeName="ﱕ"},
             new Juz(){ Id=30, Name="الجزء 30" , PageNum=588, UnicodeName="ﱖ"},
         };
+        using var transaction = _context.Database.BeginTransaction();
         try
         {
-            // ExecuteDelete runs directly against the database, before and outside the SaveChanges
-            // below. The rows are therefore removed even if the insert that follows does not
-            // complete.
+            // ExecuteDelete runs directly against the database, before the SaveChanges below, but
+            // in the same transaction, so the rows come back if the insert does not complete.
             _context.Juzes.ExecuteDelete();
             // The full list is re-added after the delete, so running the seeder again leaves
             // exactly these thirty rows.
             _context.Juzes.AddRange(juzes);
             _context.SaveChanges();
+            transaction.Commit();
         }
         catch (Exception)
         {
+            transaction.Rollback();
+            throw;
         }
     }
 }

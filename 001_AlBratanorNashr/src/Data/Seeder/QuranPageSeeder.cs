@@ -21,14 +21,19 @@ internal partial class QuranPageSeeder
     /// </summary>
     public void Seed()
     {
+        using var transaction = en.Database.BeginTransaction();
         try
         {
             var pages = JsonConvert.DeserializeObject<List<Models.QuranPage>>(File.ReadAllText("QuranPages.json"))!;
             en.QuranPages.ExecuteDelete();
             en.QuranPages.AddRange(pages);
             en.SaveChanges();
+            transaction.Commit();
         }
         catch (Exception)
-        {}
+        {
+            transaction.Rollback();
+            throw;
+        }
     }
 }

@@ -27,8 +27,7 @@ namespace Al_Bratanor_Nashr.Data.Seeder
 
         /// <summary>
         /// Runs the whole reset synchronously on the calling thread. Any exception from the delete,
-        /// add or save is caught and dropped, so the caller gets no signal whether the table was
-        /// actually written.
+        /// add or save reaches the caller, and the table keeps its old rows.
         /// </summary>
         public void Seed()
         {
@@ -157,7 +156,8 @@ new Sura() { Id = 113, Name = "الفلق", PageNum = 612, UnicodeName = "ð" , 
 new Sura() { Id = 114, Name = "الناس", PageNum = 612, UnicodeName = "ñ" , AyaCount = 6, type = false}
             ];
             // Everything below can throw, for example when the table is missing or the file is
-            // locked. The empty catch means a partial result stays as it is.
+            // locked. The catch rolls the transaction back, so the old rows stay, and rethrows.
+            using var transaction = context.Database.BeginTransaction();
             try
             {
                 // ExecuteDelete sends one DELETE statement to SQLite straight away. It does not go
@@ -169,15 +169,17 @@ new Sura() { Id = 114, Name = "الناس", PageNum = 612, UnicodeName = "ñ" , 
                 // This only marks the 114 entities as Added in the tracker; nothing is written
                 // yet. If entities with these keys are already tracked by this same context, EF
                 // Core rejects the second instance with the same key, and that exception is
-                // swallowed by the catch below.
+                // rethrown by the catch below.
                 context.Suras.AddRange(Suras);
-                // Writes all the inserts in a single SaveChanges call, so they either all commit
-                // or none do. The delete above has already committed by this point, however. If
-                // this call fails, the table stays empty instead of going back to its old rows.
+                // Writes all the inserts in a single SaveChanges call. The delete above is in the
+                // same transaction, so if this call fails the table goes back to its old rows.
                 context.SaveChanges();
+                transaction.Commit();
             }
             catch (Exception)
             {
+                transaction.Rollback();
+                throw;
             }
         }
     }

@@ -23,9 +23,8 @@ namespace Al_Bratanor_Nashr.Data.Seeder
                 // the verse number in column 3 changes, so the value depends on row order.
                 var temp = 1;
                 var currentAyaId = 1;
-                // Only CRLF line breaks separate rows; a file with bare LF becomes one line, fails
-                // the field count and loads nothing.
-                foreach (var line in csv.Split("\r\n"))
+                // CRLF and bare LF line breaks both separate rows.
+                foreach (var line in csv.Split(["\r\n", "\n"], StringSplitOptions.None))
                 {
                     var fields = line.Split(",");
                     // Rows without exactly 15 fields, including the blank trailing line and any
@@ -86,19 +85,27 @@ namespace Al_Bratanor_Nashr.Data.Seeder
             return words;
         }
         /// <summary>
-        /// Delete, add and save are not in one transaction: if loading or saving fails after the
-        /// delete, the table stays empty.
+        /// Delete, add and save run in one transaction, and a file that yields no words fails
+        /// before the delete, so a failed run keeps the stored words and throws.
         /// </summary>
         public void Seed()
         {
+            using var transaction = _db.Database.BeginTransaction();
             try
             {
+                var words = LoadData();
+                if (words.Count == 0)
+                    throw new InvalidDataException("Words.csv holds no words.");
                 _db.Words.ExecuteDelete();
-                _db.Words.AddRange(LoadData());
+                _db.Words.AddRange(words);
                 _db.SaveChanges();
+                transaction.Commit();
             }
             catch(Exception)
-            {}
+            {
+                transaction.Rollback();
+                throw;
+            }
         }
     }
 }

@@ -12,7 +12,8 @@ public static class DatabaseHelper
 
     /// <summary>
     /// Puts the database in place. When none is there yet it is created and filled by the seeders,
-    /// in the order their reads need; an existing database is kept as it is.
+    /// in the order their reads need; an existing database is kept as it is. A seeder that fails
+    /// removes the new database again, so the next start seeds anew, and its error is thrown.
     /// </summary>
     public static async Task CopyDatabaseAsync()
     {
@@ -22,10 +23,18 @@ public static class DatabaseHelper
         Directory.CreateDirectory(Path.GetDirectoryName(DatabasePath)!);
         await using var context = new NasherContext();
         await context.Database.EnsureCreatedAsync();
-        new WordSeeder(context).Seed();
-        new SuraSeeder(context).Seed();
-        new JuzSeeder(context).Seed();
-        new QuranPageSeeder(context).Seed();
-        new FixQuranPageSeeder(context).Seed();
+        try
+        {
+            new WordSeeder(context).Seed();
+            new SuraSeeder(context).Seed();
+            new JuzSeeder(context).Seed();
+            new QuranPageSeeder(context).Seed();
+            new FixQuranPageSeeder(context).Seed();
+        }
+        catch (Exception)
+        {
+            await context.Database.EnsureDeletedAsync();
+            throw;
+        }
     }
 }
