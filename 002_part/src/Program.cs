@@ -39,9 +39,16 @@ class Program
             else
             {
                 // Create the install_status.txt with default value "uninstalled"
-                File.WriteAllText(installStatusFilePath, "uninstalled");
-                // Writing the status file before elevating means the elevated instance finds it
-                // reading "uninstalled" and still extracts.
+                try
+                {
+                    File.WriteAllText(installStatusFilePath, "uninstalled");
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // A protected folder is written only after elevation.
+                }
+                // The elevated instance finds the status file reading "uninstalled", or finds none
+                // if this instance could not write it, and still extracts.
                 forceExtraction = true;
             }
 
@@ -121,13 +128,21 @@ class Program
 
     private static void RestartAsAdmin()
     {
-        Process.Start(new ProcessStartInfo
+        try
         {
-            FileName = Environment.ProcessPath,
-            UseShellExecute = true,
-            WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-            Verb = "runas"
-        });
+            Process.Start(new ProcessStartInfo
+            {
+                FileName = Environment.ProcessPath,
+                UseShellExecute = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+                Verb = "runas"
+            });
+        }
+        catch (System.ComponentModel.Win32Exception ex)
+        {
+            // For example, the elevation prompt was declined.
+            Console.WriteLine($"Error restarting as administrator: {ex.Message}");
+        }
 
         // Exit ends the process here, so only the elevated instance goes on to extract.
         Environment.Exit(0); // Close the current instance

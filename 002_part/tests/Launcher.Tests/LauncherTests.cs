@@ -68,6 +68,19 @@ public class LauncherTests : IDisposable
     }
 
     [Fact]
+    public void UnelevatedFirstRunInAProtectedFolderRestartsForElevation()
+    {
+        WriteZip();
+        // Readable by an ordinary user, writable by root alone.
+        File.SetUnixFileMode(_root, (UnixFileMode)Convert.ToInt32("755", 8));
+
+        string output = RunLauncher("nobody");
+
+        Assert.DoesNotContain("Extracting", output);
+        Assert.False(File.Exists(StatusFile));
+    }
+
+    [Fact]
     public void WithoutApplicationFolderDoesNothing()
     {
         string output = RunLauncher();
@@ -88,11 +101,12 @@ public class LauncherTests : IDisposable
             w.Write("data");
     }
 
-    string RunLauncher()
+    string RunLauncher(string user = null)
     {
         var psi = new ProcessStartInfo("dotnet", "Launcher.dll")
         {
             WorkingDirectory = _root,
+            UserName = user,
             RedirectStandardOutput = true,
             UseShellExecute = false,
         };
