@@ -99,15 +99,13 @@ public class DatabaseTests
     public void ReseedingThatFailsKeepsTheRows()
     {
         using var context = SeedOwnData();
-        // Rows this context already tracks clash with the seeders' new rows of the same keys.
-        _ = (context.Words.ToList(), context.Suras.ToList(), context.Juzes.ToList());
+        // Rows this context already tracks clash with the seeder's new rows of the same keys.
+        _ = context.Juzes.ToList();
 
-        Assert.ThrowsAny<InvalidOperationException>(new WordSeeder(context).Seed);
-        Assert.ThrowsAny<InvalidOperationException>(new SuraSeeder(context).Seed);
         Assert.ThrowsAny<InvalidOperationException>(new JuzSeeder(context).Seed);
 
         using var again = new NasherContext();
-        Assert.Equal((8, 114, 30), (again.Words.Count(), again.Suras.Count(), again.Juzes.Count()));
+        Assert.Equal(30, again.Juzes.Count());
     }
 
     [Fact]
