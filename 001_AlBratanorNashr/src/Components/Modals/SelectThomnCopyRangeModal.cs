@@ -22,7 +22,6 @@ namespace Al_Bratanor_Nashr.Components.Modals
         IEnumerable<int> Thomns { get; set; }
         [Inject] private NasherContext NasherContext { get; set; }
         [Inject] private IJSRuntime JS { get; set; }
-        [Inject] private NasherContext context { get; set; }
         [Inject] private IStringLocalizer<NasherResources> Locale { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -111,7 +110,7 @@ namespace Al_Bratanor_Nashr.Components.Modals
 
         }
 
-        private void CurrentSuraChanged(int id)
+        private void SelectedThomnChanged(int id)
         {
             SelectedThomn = id;
             StateHasChanged();
@@ -127,25 +126,25 @@ namespace Al_Bratanor_Nashr.Components.Modals
             await JS.InvokeVoidAsync("hideBootStrapModal", "#SelectThomnCopyRange");
         }
 
-        public QuranCopyViewModel ParseCopiedRange(int ThomnNumber)
+        public QuranCopyViewModel ParseCopiedRange(int thomnNumber)
         {
             // The copy type is read from settings reloaded here on every call.
             SettingsHelper.LoadSettings();
 
             // Ordering by Id is taken as reading order. Page spans and basmala markers depend on
             // verses arriving in that sequence.
-            var quranAyas = context.Ayas.Where(c => c.ThomnNumber == ThomnNumber).OrderBy(c => c.Id).ToList();
+            var quranAyas = NasherContext.Ayas.Where(c => c.ThomnNumber == thomnNumber).OrderBy(c => c.Id).ToList();
             StringBuilder copy = new StringBuilder();
             int currentPage = 0;
             // Min and Max throw on an empty sequence, so this needs at least one verse for the
             // section number given.
             var minSuraNum = quranAyas.Min(c => c.SuraId);
-            var minSuraInfo = context.Suras.FirstOrDefault(c => c.Id == minSuraNum);
+            var minSuraInfo = NasherContext.Suras.FirstOrDefault(c => c.Id == minSuraNum);
             int minAyaNumber = quranAyas.Where(c => c.SuraId == minSuraNum).Min(c => c.AyaNumber);
             int maxAyaNumber = quranAyas.Where(c => c.SuraId == minSuraNum).Max(c => c.AyaNumber);
             var maxSuraNum = quranAyas.Max(c => c.SuraId);
-            int mexAya2Number = quranAyas.Where(c => c.SuraId == maxSuraNum).Max(c => c.AyaNumber);
-            var maxSurainfo = context.Suras.FirstOrDefault(c => c.Id == maxSuraNum);
+            int maxSuraMaxAyaNumber = quranAyas.Where(c => c.SuraId == maxSuraNum).Max(c => c.AyaNumber);
+            var maxSuraInfo = NasherContext.Suras.FirstOrDefault(c => c.Id == maxSuraNum);
 
             // Zero means no sura has been seen yet. The first verse sets it when that verse is not
             // the opening of its sura, so a section that starts mid-sura still gets a basmala
@@ -210,32 +209,31 @@ namespace Al_Bratanor_Nashr.Components.Modals
             return new QuranCopyViewModel
             {
                 MinSuraNum = minSuraInfo?.Id,
-                MaxSuraNum = maxSurainfo?.Id,
+                MaxSuraNum = maxSuraInfo?.Id,
                 MinSuraName = minSuraInfo?.Name,
-                MaxSuraName = maxSurainfo?.Name,
+                MaxSuraName = maxSuraInfo?.Name,
                 MinSuraMinAyanum = minAyaNumber,
                 MinSuraMaxAyanum = maxAyaNumber,
-                MaxSuraMaxAyanum = mexAya2Number,
+                MaxSuraMaxAyanum = maxSuraMaxAyaNumber,
                 Copy = copy.ToString()
             };
         }
 
-        private string TranslateThomn(int ThomnNumber)
+        private string TranslateThomn(int thomnNumber)
         {
             // Shift to a zero-based index so the divisions below line up: 16 sections per juz and
             // 8 per hizb.
-            ThomnNumber--;
-            // Worked example for section 20: the index is 19, juz = 19 / 16 + 1 = 2, rob = 19 % 8
-            // + 1 = 4, hez = (4 + 1) / 2 = 2, and thom = 1 because 19 % 16 = 3 is below 8.
-            int juz = ThomnNumber / 16 + 1;
-            int rob = (ThomnNumber % 8) + 1;
-            int hez = (rob + 1) / 2;
-            int thom = ThomnNumber % 16 >= 8 ? 2 : 1;
+            thomnNumber--;
+            // Worked example for section 20: the index is 19, juz = 19 / 16 + 1 = 2, thomn = 19 % 8
+            // + 1 = 4, rob = (4 + 1) / 2 = 2, and hezb = 1 because 19 % 16 = 3 is below 8.
+            int juz = thomnNumber / 16 + 1;
+            int thomn = (thomnNumber % 8) + 1;
+            int rob = (thomn + 1) / 2;
+            int hezb = thomnNumber % 16 >= 8 ? 2 : 1;
 
 
-            // Each localized label takes the variable placed in it here. The hizb label gets thom,
-            // the quarter label gets hez, and the section label gets rob.
-            return $"{Locale["JuzNumberName", Locale["Number_" + juz]]} {Locale["HezbNumberName", Locale["Number_" + thom]]} {Locale["RobNumberName", Locale["Number_" + hez]]} {Locale["ThomnNumberName", Locale["Number_" + rob]]}";
+            // The hizb is counted within its juz, the quarter and the eighth within their hizb.
+            return $"{Locale["JuzNumberName", Locale["Number_" + juz]]} {Locale["HezbNumberName", Locale["Number_" + hezb]]} {Locale["RobNumberName", Locale["Number_" + rob]]} {Locale["ThomnNumberName", Locale["Number_" + thomn]]}";
         }
     }
 }
