@@ -39,7 +39,7 @@ public class SelectCopyRangeModal : ComponentBase
     private IStringLocalizer<NasherResources> Locale { get; set; }
 
     [Inject]
-    private NasherContext context { get; set; }
+    private NasherContext Context { get; set; }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -162,7 +162,7 @@ public class SelectCopyRangeModal : ComponentBase
     {
         // All surahs are read once when the component is created. Later surah changes look them up
         // from this list.
-        Suras = context.Suras.ToList();
+        Suras = Context.Suras.ToList();
         SelectedSuraId = SuraId ?? 1;
     }
 
@@ -215,10 +215,10 @@ public class SelectCopyRangeModal : ComponentBase
     }
 
     /// <summary>
-    /// Builds the copy payload for verses StartAya..EndAya (inclusive) of CurrentSura. If StartAya
-    /// is greater than EndAya, the query matches no verses.
+    /// Builds the copy payload for verses startAya..endAya (inclusive) of currentSura. If startAya
+    /// is greater than endAya, the query matches no verses.
     /// </summary>
-    public QuranCopyViewModel ParseCopiedRange(Sura CurrentSura, int StartAya, int EndAya)
+    public QuranCopyViewModel ParseCopiedRange(Sura currentSura, int startAya, int endAya)
     {
         // Settings are reloaded on every copy, so a CopyType change made since the dialog opened
         // takes effect here.
@@ -226,11 +226,11 @@ public class SelectCopyRangeModal : ComponentBase
 
         // Ordering by verse number keeps the page numbers ascending. The page-span grouping below
         // depends on that order.
-        var aya = context.Ayas.Where(c => c.SuraId == CurrentSura.Id && c.AyaNumber >= StartAya && c.AyaNumber <= EndAya).OrderBy(c => c.AyaNumber).ToList();
+        var ayas = Context.Ayas.Where(c => c.SuraId == currentSura.Id && c.AyaNumber >= startAya && c.AyaNumber <= endAya).OrderBy(c => c.AyaNumber).ToList();
 
         var sb = new StringBuilder();
         var lastPage = 0;
-        foreach (var ayah in aya)
+        foreach (var aya in ayas)
         {
             // Only the exact value "fontface" selects page-font spans. Any other value, or missing
             // settings, falls back to the Uthmani text.
@@ -239,23 +239,23 @@ public class SelectCopyRangeModal : ComponentBase
                 // A new span opens each time the page changes, because each page uses its own font
                 // class. For example, verses on pages 2, 2 and 3 give one quran_font_2 span
                 // holding two verses, then one quran_font_3 span.
-                if (ayah.PageNumber > lastPage)
+                if (aya.PageNumber > lastPage)
                 {
                     // The first span has no earlier span to close, since lastPage starts at 0.
                     if (lastPage > 0)
                     {
                         sb.Append("</span>");
                     }
-                    lastPage = ayah.PageNumber;
+                    lastPage = aya.PageNumber;
                     sb.Append($"<span class=\"quran_font quran_font_{lastPage}\">");
                 }
                 // Each verse gets a trailing space as a separator, so the copied text ends with a
                 // space.
-                sb.Append(ayah.Text + " ");
+                sb.Append(aya.Text + " ");
             }
             else
             {
-                sb.Append(ayah.OthmaniText + " ");
+                sb.Append(aya.OthmaniText + " ");
             }
         }
         // Closes the span left open for the last page, if any verse opened one.
@@ -264,6 +264,6 @@ public class SelectCopyRangeModal : ComponentBase
             sb.Append("</span>");
         }
 
-        return new QuranCopyViewModel() { MinSuraNum = CurrentSura.Id, MinSuraName = CurrentSura.Name, MinSuraMinAyanum = StartAya, MinSuraMaxAyanum = EndAya, Copy = sb.ToString() };
+        return new QuranCopyViewModel() { MinSuraNum = currentSura.Id, MinSuraName = currentSura.Name, MinSuraMinAyanum = startAya, MinSuraMaxAyanum = endAya, Copy = sb.ToString() };
     }
 }
