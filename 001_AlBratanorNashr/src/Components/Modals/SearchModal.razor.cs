@@ -80,7 +80,7 @@ public class SearchModal : ComponentBase
             {
                 // The row counter is a field that persists between renders, so it is reset here;
                 // without this, numbering would continue from the last render.
-                i = 1;
+                rowNumber = 1;
                 body.OpenElement(39, "table");
                 body.AddAttribute(40, "class", "table table-responsive table-bordered searchtable");
                 body.AddAttribute(41, "style", "border-color:#CFC3B4;");
@@ -111,7 +111,7 @@ public class SearchModal : ComponentBase
                     // handler opens its own aya's page, sura and number.
                     body.AddAttribute(56, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => GoToPage(aya.PageNumber, aya.SuraId, aya.AyaNumber)));
                     body.OpenElement(57, "td");
-                    body.AddContent(58, i++);
+                    body.AddContent(58, rowNumber++);
                     body.CloseElement();
                     body.AddMarkupContent(59, " ");
                     body.OpenElement(60, "td");
@@ -143,15 +143,15 @@ public class SearchModal : ComponentBase
         builder.CloseComponent();
     }
 
-    private void Search(string SearchWord)
+    private void Search(string searchWord)
     {
         // Null, empty, one-letter and two-letter input clear the results, so a search needs at
         // least three characters.
-        if (!string.IsNullOrEmpty(SearchWord) && SearchWord.Length > 2)
+        if (!string.IsNullOrEmpty(searchWord) && searchWord.Length > 2)
         {
             // The match runs against SearchText, not the displayed OthmaniText, and the query runs
             // synchronously on every qualifying keystroke.
-            SearchResults = NasherContext.Ayas.Where(c => c.SearchText.Contains(SearchWord)).ToList();
+            SearchResults = NasherContext.Ayas.Where(c => c.SearchText.Contains(searchWord)).ToList();
             AyaCount = SearchResults.Count;
             // This counts distinct suras among the matches: hits in suras 2, 2 and 7 give AyaCount
             // 3 and SuraCount 2.
@@ -182,6 +182,6 @@ public class SearchModal : ComponentBase
     }
 
     [Inject] private IJSRuntime JS { get; set; }
-    int i = 1;
+    int rowNumber = 1;
     [Inject] private IStringLocalizer<NasherResources> Locale { get; set; }
 }
