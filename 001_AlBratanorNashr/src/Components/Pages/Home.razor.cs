@@ -49,7 +49,7 @@ namespace Al_Bratanor_Nashr.Components.Pages
 
         private string JuzText { get; set; } = "";
         private string SuraText { get; set; } = "";
-        private string QuranPagetext { get; set; } = "";
+        private string QuranPageText { get; set; } = "";
         /// <summary>
         /// The page number lives in PageNumberCalculator, not on this instance, so the static next
         /// and previous handlers can read it without an instance.
@@ -75,7 +75,7 @@ namespace Al_Bratanor_Nashr.Components.Pages
             LoadPage(CurrentPage);
         }
 
-        protected override async System.Threading.Tasks.Task OnAfterRenderAsync(bool firstRender)
+        protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             if (firstRender)
             {
@@ -119,19 +119,19 @@ namespace Al_Bratanor_Nashr.Components.Pages
             {
                 int CurrentPageNumber = PageNumberCalculator.CalculatePageNumber(newPageNumber);
                 CurrentPage = CurrentPageNumber.ToString();
-                var QuranPage = Context.QuranPages.FirstOrDefault(c => c.Id == CurrentPageNumber)!;
+                var QuranPage = Context.QuranPages.FirstOrDefault(c => c.Id == CurrentPageNumber);
 
                 if (QuranPage != null)
                 {
                     var Sura = Context.Suras.FirstOrDefault(c => c.Id == QuranPage.SuraId);
-                    QuranPagetext = QuranPage.Text;
+                    QuranPageText = QuranPage.Text;
                     if (ayaToHighLight != null)
                     {
                         // Highlighting is a plain string replace on the stored page HTML. The
                         // anchor with id "a{sura}_{aya}" gets the aya_highlighted class; for sura
                         // 2, aya 255 the match is <a id="a2_255">. If the stored markup differs in
                         // spacing or attribute order, nothing is highlighted.
-                        QuranPagetext = QuranPagetext.Replace($"<a id=\"a{suraToHighLight}_{ayaToHighLight}\">", $"<a id=\"a{suraToHighLight}_{ayaToHighLight}\" class=\"aya_highlighted\">");
+                        QuranPageText = QuranPageText.Replace($"<a id=\"a{suraToHighLight}_{ayaToHighLight}\">", $"<a id=\"a{suraToHighLight}_{ayaToHighLight}\" class=\"aya_highlighted\">");
                     }
                     // Pages 1 and 2 show no juz or sura header; they also get page_border1 below.
                     JuzText = CurrentPageNumber > 2 ? QuranPage.JuzUnicode : "";
@@ -160,15 +160,15 @@ namespace Al_Bratanor_Nashr.Components.Pages
         {
             // Range handling is left to CalculatePageNumber inside LoadPage, so a result of 0 or
             // one past the last page is passed on as is.
-            int CurrentPage = PageNumberCalculator.CalculatePageNumber(PageNumberCalculator.CurrentPage) + 1;
-            _app?.LoadPage(CurrentPage.ToString());
+            int nextPage = PageNumberCalculator.CalculatePageNumber(PageNumberCalculator.CurrentPage) + 1;
+            _app?.LoadPage(nextPage.ToString());
         }
 
         [JSInvokable]
         public static void LoadPrevPage()
         {
-            int CurrentPage = PageNumberCalculator.CalculatePageNumber(PageNumberCalculator.CurrentPage) - 1;
-            _app?.LoadPage(CurrentPage.ToString());
+            int previousPage = PageNumberCalculator.CalculatePageNumber(PageNumberCalculator.CurrentPage) - 1;
+            _app?.LoadPage(previousPage.ToString());
         }
 
         [JSInvokable]
@@ -361,7 +361,7 @@ namespace Al_Bratanor_Nashr.Components.Pages
 
                 // An empty text shows the loading placeholder. This also stays on screen when no
                 // page has ever loaded.
-                if (string.IsNullOrEmpty(QuranPagetext))
+                if (string.IsNullOrEmpty(QuranPageText))
                 {
                     builder.OpenElement(45, "p");
                     builder.OpenElement(46, "em");
@@ -406,7 +406,7 @@ namespace Al_Bratanor_Nashr.Components.Pages
                     builder.AddAttribute(69, "class", "quran_font quran_font_" + CurrentPage);
                     // The stored page HTML is inserted unescaped, so its anchors and the highlight
                     // class take effect.
-                    builder.AddContent(70, (MarkupString)QuranPagetext);
+                    builder.AddContent(70, (MarkupString)QuranPageText);
                     builder.CloseElement();
 
                     builder.CloseElement();
@@ -458,8 +458,8 @@ namespace Al_Bratanor_Nashr.Components.Pages
                     builder.OpenComponent<InputText>(97);
                     builder.AddComponentParameter(98, "autocomplete", "off");
                     builder.AddComponentParameter(99, "MaxLength", "3");
-                    builder.AddComponentParameter(100, "min", (short)1);
-                    builder.AddComponentParameter(101, "max", (short)612);
+                    builder.AddComponentParameter(100, "min", 1);
+                    builder.AddComponentParameter(101, "max", 612);
                     builder.AddComponentParameter(102, "type", "text");
                     builder.AddComponentParameter(103, "class", "pagination-text");
                     builder.AddComponentParameter(104, "Value", CurrentPage);
