@@ -7,29 +7,32 @@ using System.Linq.Expressions;
 using Al_Bratanor_Nashr.Components.Layout;
 using Al_Bratanor_Nashr.Data.Constants;
 using Al_Bratanor_Nashr.Helpers.Classes;
+using Al_Bratanor_Nashr.Helpers.Interfaces;
+using Al_Bratanor_Nashr.Resources.Languages;
 using Al_Bratanor_Nashr.ViewModels;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 
 namespace Al_Bratanor_Nashr.Components.Modals
 {
     public class SettingsModal : ComponentBase
     {
-        [Microsoft.AspNetCore.Components.Parameter]
-        public System.Action<string> GoToPageAction { get; set; }
+        [Parameter]
+        public Action<string> GoToPageAction { get; set; }
 
-        [Microsoft.AspNetCore.Components.Inject]
-        private Al_Bratanor_Nashr.Helpers.Interfaces.IFontHelper FontHelper { get; set; }
+        [Inject]
+        private IFontHelper FontHelper { get; set; }
 
-        [Microsoft.AspNetCore.Components.Inject]
-        private Microsoft.AspNetCore.Components.NavigationManager NavigationManager { get; set; }
+        [Inject]
+        private NavigationManager NavigationManager { get; set; }
 
         private string CurrentLanguage { get; set; }
 
-        private System.Collections.Generic.List<string> ArabicFonts { get; set; }
+        private List<string> ArabicFonts { get; set; }
 
         /// <summary>
         /// The dialog shell comes from BaseModelComponent. Body and Footer are passed as render
@@ -297,7 +300,7 @@ namespace Al_Bratanor_Nashr.Components.Modals
             builder.AddAttribute(2, "class", "btn btn-primary");
             // The Save handler is async. The event callback awaits it, and the component
             // re-renders after the modal is hidden.
-            builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<System.Threading.Tasks.Task>(this.SaveSettings)));
+            builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(this.SaveSettings)));
             builder.AddContent(4, (string)this.Locale["Save"]);
             builder.CloseElement();
             // This adds a plain space between the two buttons so they do not touch.
@@ -436,8 +439,8 @@ namespace Al_Bratanor_Nashr.Components.Modals
             builder.AddAttribute(12, "id", id);
             // A null CultureInfo makes the binder use its default culture for formatting and
             // parsing.
-            builder.AddAttribute(13, "value", BindConverter.FormatValue(getSize(), (CultureInfo)null));
-            builder.AddAttribute(14, "onchange", EventCallback.Factory.CreateBinder(this, setSize, getSize(), (CultureInfo)null));
+            builder.AddAttribute(13, "value", BindConverter.FormatValue(getSize(), null));
+            builder.AddAttribute(14, "onchange", EventCallback.Factory.CreateBinder(this, setSize, getSize(), null));
             // This tells the renderer that the browser may change "value" itself. The two-way
             // binding then stays consistent after the user types.
             builder.SetUpdatesAttributeName("value");
@@ -458,7 +461,7 @@ namespace Al_Bratanor_Nashr.Components.Modals
         {
             builder.OpenRegion(sequence);
             builder.OpenComponent<CustomDropDownComponent>(0);
-            builder.AddAttribute(1, "DisplayOptionsItems", (IEnumerable<SelectListItem>)ViewConstants.FontColors);
+            builder.AddAttribute(1, "DisplayOptionsItems", ViewConstants.FontColors);
             builder.AddAttribute(2, "Value", value);
             builder.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<string>(this, setter));
             builder.CloseComponent();
@@ -495,14 +498,14 @@ namespace Al_Bratanor_Nashr.Components.Modals
         protected override void OnInitialized()
         {
             this.ArabicFonts = this.FontHelper.ListFonts();
-            if (Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.Settings == null)
+            if (SettingsHelper.Settings == null)
             {
-                Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.LoadSettings();
+                SettingsHelper.LoadSettings();
             }
 
             // This captures the culture in effect when the dialog opened. The body compares it
             // with the chosen language to decide whether to show the restart warning.
-            this.CurrentLanguage = System.Globalization.CultureInfo.CurrentCulture.Name;
+            this.CurrentLanguage = CultureInfo.CurrentCulture.Name;
             this.StateHasChanged();
         }
 
@@ -516,23 +519,23 @@ namespace Al_Bratanor_Nashr.Components.Modals
         /// the new language. The modal is closed in both cases, even when no settings object
         /// exists.
         /// </summary>
-        private async System.Threading.Tasks.Task SaveSettings()
+        private async Task SaveSettings()
         {
-            if (Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.Settings != null)
+            if (SettingsHelper.Settings != null)
             {
                 // On maccatalyst the copy-type and bracket controls are not rendered. These two
                 // values are therefore forced here, so whatever was stored earlier does not carry
                 // over.
                 if (this.MainClass == "maccatalyst")
                 {
-                    Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.Settings.CopyType = "unicode";
-                    Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.Settings.HasBrackets = false;
+                    SettingsHelper.Settings.CopyType = "unicode";
+                    SettingsHelper.Settings.HasBrackets = false;
                 }
 
-                Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.SaveSettings();
+                SettingsHelper.SaveSettings();
                 // Switching the language here does not re-render text that is already shown. The
                 // warning in the body tells the user a restart is needed.
-                Al_Bratanor_Nashr.Helpers.Classes.LanguageHelper.SetCurrentLanguage(Al_Bratanor_Nashr.Helpers.Classes.SettingsHelper.Settings.Language);
+                LanguageHelper.SetCurrentLanguage(SettingsHelper.Settings.Language);
             }
 
             // The "#Settings" selector must match the Id passed to BaseModelComponent in
@@ -540,11 +543,11 @@ namespace Al_Bratanor_Nashr.Components.Modals
             await this.JS.InvokeVoidAsync("hideBootStrapModal", "#Settings");
         }
 
-        [Microsoft.AspNetCore.Components.Inject]
-        private Microsoft.JSInterop.IJSRuntime JS { get; set; }
+        [Inject]
+        private IJSRuntime JS { get; set; }
 
-        [Microsoft.AspNetCore.Components.Inject]
-        private Microsoft.Extensions.Localization.IStringLocalizer<Resources.Languages.NasherResources> Locale { get; set; }
+        [Inject]
+        private IStringLocalizer<NasherResources> Locale { get; set; }
 
         /// <summary>
         /// The value chosen here controls which platform-only controls are rendered and whether the
