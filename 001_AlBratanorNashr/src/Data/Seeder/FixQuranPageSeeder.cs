@@ -138,14 +138,14 @@ internal class FixQuranPageSeeder
                         string SuraNumUnicode = word.SuraNum == 95 || word.SuraNum == 97 ? "64542" : "64543";
                         // A null sura number looks up key 0. That key, like any sura missing from
                         // the table, falls back to the default title code.
-                        SuraUnicodes.TryGetValue((int)(word.SuraNum ?? 0), out string? imageUnicode);
+                        SuraUnicodes.TryGetValue(word.SuraNum ?? 0, out string? imageUnicode);
                         imageUnicode = string.IsNullOrEmpty(imageUnicode) ? "64549" : imageUnicode;
                         pageBuilder.Append($"<div class=\"suratitle\">&#{imageUnicode};</div>");
 
                         // Suras 1 and 9 get a title but no besm line.
                         if (word.SuraNum != 1 && word.SuraNum != 9)
                         {
-                            pageBuilder.Append($"<div class=\"besm\">&#{SuraNumUnicode};&#{64544};&#{64545};&#{64546};</div>");
+                            pageBuilder.Append($"<div class=\"besm\">&#{SuraNumUnicode};&#64544;&#64545;&#64546;</div>");
                         }
                     }
 
@@ -240,7 +240,7 @@ internal class FixQuranPageSeeder
                 if (word.AyaEnd)
                 {
                     int AyaUnicode = AyaNumHelper.GetAyaCode(word);
-                    pageBuilder.Append($"&#{AyaUnicode };");
+                    pageBuilder.Append($"&#{AyaUnicode};");
                     ayaBuilder.Append($"&#{AyaUnicode};");
                     ayaSearchBuilder.Append($"{word.AyaNum_MD1}");
                     ayaOthmaniBuilder.Append($"{word.AyaNum_MD1}");

@@ -3,16 +3,16 @@ using Newtonsoft.Json;
 
 namespace Al_Bratanor_Nashr.Data.Seeder;
 
-internal partial class QuranPageSeeder
+internal class QuranPageSeeder
 {
     /// <summary>
     /// Context whose lifetime the caller owns.
     /// </summary>
-    private NasherContext en;
+    private NasherContext _context;
 
     public QuranPageSeeder(NasherContext nasherContext)
     {
-        this.en = nasherContext;
+        this._context = nasherContext;
     }
 
     /// <summary>
@@ -21,13 +21,13 @@ internal partial class QuranPageSeeder
     /// </summary>
     public void Seed()
     {
-        using var transaction = en.Database.BeginTransaction();
+        using var transaction = _context.Database.BeginTransaction();
         try
         {
             var pages = JsonConvert.DeserializeObject<List<Models.QuranPage>>(File.ReadAllText("QuranPages.json"))!;
-            en.QuranPages.ExecuteDelete();
-            en.QuranPages.AddRange(pages);
-            en.SaveChanges();
+            _context.QuranPages.ExecuteDelete();
+            _context.QuranPages.AddRange(pages);
+            _context.SaveChanges();
             transaction.Commit();
         }
         catch (Exception)

@@ -21,7 +21,7 @@ namespace Al_Bratanor_Nashr.Data.Seeder
                 var csv = reader.ReadToEnd();
                 // Running sequence number for verses, starting at 1; it moves up by one each time
                 // the verse number in column 3 changes, so the value depends on row order.
-                var temp = 1;
+                var ayaId = 1;
                 var currentAyaId = 1;
                 // CRLF and bare LF line breaks both separate rows.
                 foreach (var line in csv.Split(["\r\n", "\n"], StringSplitOptions.None))
@@ -38,7 +38,7 @@ namespace Al_Bratanor_Nashr.Data.Seeder
                         if (newAyaId != currentAyaId)
                         {
                             currentAyaId = newAyaId;
-                            temp++;
+                            ayaId++;
                         }
                         Models.Word word = new()
                         {
@@ -53,7 +53,7 @@ namespace Al_Bratanor_Nashr.Data.Seeder
                             WordNoDic = fields[7].Replace("'", "").Trim(),
                             WordsPairs = fields[8].Replace("'", "").Trim(),
                             ArabicUnicode = int.Parse(fields[9]),
-                            AyaId = temp,
+                            AyaId = ayaId,
                             JuzNum = !string.IsNullOrEmpty(fields[10]) ? int.Parse(fields[10]) : 0,
                             HezbNum = !string.IsNullOrEmpty(fields[11]) ? int.Parse(fields[11]) : 0,
                             RobNum = !string.IsNullOrEmpty(fields[12]) ? int.Parse(fields[12]) : 0,
